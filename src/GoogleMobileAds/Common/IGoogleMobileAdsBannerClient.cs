@@ -1,0 +1,21 @@
+using GoogleMobileAds.Api;
+
+namespace GoogleMobileAds.Common
+{
+    /// <summary>
+    /// Platform banner operations. CreateBannerView fixes ad unit, size and screen position.
+    /// </summary>
+    internal interface IGoogleMobileAdsBannerClient
+    {
+        void CreateBannerView(string adUnitId, AdSize adSize,
+                AdPosition position);
+
+        void LoadAd(AdRequest request);
+
+        void ShowBannerView();
+
+        void HideBannerView();
+
+        void DestroyBannerView();
+    }
+}
