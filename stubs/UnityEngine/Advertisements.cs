@@ -1,0 +1,5 @@
+// Stand-in for the Unity engine (UnityEngine.Advertisements): the result of showing an ad.
+namespace UnityEngine.Advertisements
+{
+    public enum ShowResult { Failed, Skipped, Finished }
+}

@@ -1,0 +1,18 @@
+// Stand-in for the Unity engine (UnityEngine): Vector2, plain 2D vector as Unity's, converting to and from Vector3.
+namespace UnityEngine
+{
+    public struct Vector2
+    {
+        public float x, y;
+
+        public Vector2(float x, float y) { this.x = x; this.y = y; }
+
+        public static Vector2 zero { get { return new Vector2(0f, 0f); } }
+        public static Vector2 one { get { return new Vector2(1f, 1f); } }
+
+        public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
+        public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
+
+        public override string ToString() { return string.Format("({0:F1}, {1:F1})", x, y); }
+    }
+}
