@@ -158,7 +158,7 @@ public class StageManager : MonoBehaviour
 			// Section info
 			SectionInfo sectionInfo = sectionInfoList.dic[sectionId];
 
-			if(sectionData.sectionType == SubStageTable.SectionType.DEFAULT)
+			if(sectionData.sectionType == SubStageTable.SectionType.NONE)
 			{
 				continue;
 			}

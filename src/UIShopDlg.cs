@@ -144,6 +144,6 @@ public class UIShopDlg : UIDialogBase
 
 	public bool IsAdEnable()
 	{
-        return false;
+        return isAdsReady && Main.I.shopAdsTime >= 300f;
 	}
 }
