@@ -52,7 +52,7 @@ public static class Placeholders
 		GameObject go = new GameObject(name);
 		go.transform.SetParent(owner.transform);
 		object value = go;
-		if(typeof(Transform).IsAssignableFrom(type))
+		if(type == typeof(Transform))
 			value = go.transform;
 		else if(type != typeof(GameObject))
 			value = Add(go, type);

@@ -44,10 +44,14 @@ public static class Program
 				case "key": UnityHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest)); UnityHost.Frame(); return true;
 				case "screen": Console.Write(Screen()); return true;
 				case "click": Click(rest); UnityHost.Frame(); return true;
+				case "ads": UnityAdsHelper.adsReady = rest == "on"; return true;
 				case "toggle":
 				{
 					string[] a = rest.Split(' ');
-					Find(a[0]).GetComponent<Toggle>().isOn = a[1] == "on";
+					Toggle toggle = Find(a[0]).GetComponent<Toggle>();
+					if(!toggle.interactable)
+						throw new Exception(a[0] + " is not interactable");
+					toggle.isOn = a[1] == "on";
 					UnityHost.Frame();
 					return true;
 				}
@@ -89,10 +93,17 @@ public static class Program
 	}
 
 	/// <summary>
-	/// An active object by name; "a/b" names b under a.
+	/// An active object by name; "a/b" names b under a; "name#2" is the third of that name.
 	/// </summary>
 	public static GameObject Find(string name)
 	{
+		int skip = 0;
+		int hash = name.LastIndexOf('#');
+		if(hash > 0)
+		{
+			skip = int.Parse(name.Substring(hash + 1));
+			name = name.Substring(0, hash);
+		}
 		string[] path = name.Split('/');
 		foreach(GameObject go in UnityHost.AllObjects())
 		{
@@ -102,7 +113,7 @@ public static class Program
 			int i = path.Length - 2;
 			for(; i >= 0 && t.parent != null && t.parent.name == path[i]; i--)
 				t = t.parent;
-			if(i < 0)
+			if(i < 0 && skip-- == 0)
 				return go;
 		}
 		throw new Exception("no active object " + name);
@@ -117,8 +128,17 @@ public static class Program
 		int dot = a[0].LastIndexOf('.');
 		GameObject go = Find(a[0].Substring(0, dot));
 		string method = a[0].Substring(dot + 1);
+		Selectable selectable = go.GetComponent<Selectable>();
+		if(selectable != null && (!selectable.interactable || !selectable.enabled))
+			throw new Exception(go.name + " is not interactable");
 		foreach(Component c in go.GetComponents<Component>())
 		{
+			// A button the scene wired itself: OBJECT.onClick.
+			if(c.GetType().GetField(method)?.GetValue(c) is UnityEngine.Events.UnityEvent wired)
+			{
+				wired.Invoke();
+				return;
+			}
 			MethodInfo m = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
 				.FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (a.Length > 1 ? 1 : 0)
 					|| x.Name == method && x.GetParameters().Length == 1 && x.GetParameters()[0].ParameterType == typeof(PointerEventData));

@@ -38,7 +38,7 @@ namespace UnityEngine
 			return operation;
 		}
 
-		public static void Quit() { UnityHost.quit = true; }
+		public static void Quit() { PlayerPrefs.Save(); UnityHost.quit = true; }
 
 		public static void OpenURL(string url) { Console.WriteLine("OpenURL: " + url); }
 	}
