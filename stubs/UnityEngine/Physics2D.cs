@@ -61,6 +61,11 @@ namespace UnityEngine
             foreach (BoxCollider2D c in UnityHost.ActiveComponents<BoxCollider2D>())
                 if (c.enabled)
                     boxes.Add(c);
+            // A collider that was disabled or deactivated loses its IgnoreCollision state, as in Unity.
+            HashSet<int> present = new HashSet<int>();
+            foreach (BoxCollider2D c in boxes)
+                present.Add(c.GetInstanceID());
+            _ignored.RemoveWhere(k => !present.Contains(k.Item1) || !present.Contains(k.Item2));
 
             HashSet<(int, int)> touching = new HashSet<(int, int)>();
             List<BoxCollider2D[]> entered = new List<BoxCollider2D[]>();
