@@ -80,10 +80,10 @@ public class GamePlayer : MonoBehaviour {
 	void Awake () {
 		animator = this.GetComponent<Animator>();
 		physicsObject = this.GetComponent<PhysicsObject>();
+		userPlayerData = UserInfo.I.playerDataList.dic[playerId];
 	}
 
 	protected virtual void Start () {
-		userPlayerData = UserInfo.I.playerDataList.dic[playerId];
 		this.direction = Vector3.zero;
 		this.hp.value = userPlayerData.maxHp.value;
 		this.mp.value = userPlayerData.maxMp.value;
