@@ -144,6 +144,14 @@ public static class Program
 					|| x.Name == method && x.GetParameters().Length == 1 && x.GetParameters()[0].ParameterType == typeof(PointerEventData));
 			if(m == null)
 				continue;
+			// The button the code gates for OnXxxBtnClick (its field xxxButton) is what is pressed.
+			if(method.StartsWith("On") && method.EndsWith("BtnClick"))
+			{
+				string field = method.Substring(2, method.Length - 10);
+				if(c.GetType().GetField(char.ToLower(field[0]) + field.Substring(1) + "Button")?.GetValue(c) is Button button
+					&& (!button.interactable || !button.gameObject.activeInHierarchy))
+					throw new Exception(button.name + " is not interactable");
+			}
 			object[] args = new object[m.GetParameters().Length];
 			if(args.Length == 1)
 			{
