@@ -12,62 +12,12 @@ using Xunit;
 public class LobbyJobTests : GameTest
 {
 	/// <summary>
-	/// Runs typed commands; returns what they printed and what the frames logged.
-	/// </summary>
-	static string Do(params string[] lines)
-	{
-		TextWriter stdout = Console.Out, stderr = Console.Error;
-		StringWriter output = new StringWriter();
-		Console.SetOut(output);
-		Console.SetError(output);
-		try
-		{
-			foreach(string line in lines)
-				Program.Command(line);
-		}
-		finally
-		{
-			Console.SetOut(stdout);
-			Console.SetError(stderr);
-		}
-		return output.ToString();
-	}
-
-	/// <summary>
-	/// Commands that must run without a refusal or an exception.
-	/// </summary>
-	static void Ok(params string[] lines)
-	{
-		string output = Do(lines);
-		Assert.DoesNotContain("error:", output);
-		Assert.DoesNotContain("Exception", output);
-	}
-
-	/// <summary>
-	/// The example's start (Title and its first frame), then the lobby.
-	/// </summary>
-	static void Lobby(bool signIn = false)
-	{
-		UnityHost.LoadScene("Title");
-		UnityHost.Frame();
-		Ok(signIn ? "click Title.OnGoogleLoginBtnClick" : "", "click Title.StartGame", "wait 1");
-	}
-
-	/// <summary>
 	/// Typed into the open command console and entered.
 	/// </summary>
 	static void Enter(params string[] commands)
 	{
 		foreach(string command in commands)
 			Ok("type inputField " + command, "click commandDlg.OnEnterBtnClick");
-	}
-
-	/// <summary>
-	/// A press the game's own button refuses.
-	/// </summary>
-	static void Refused(string line)
-	{
-		Assert.Contains("not interactable", Do(line));
 	}
 
 	static void Prefs(params (string key, int value)[] pairs)

@@ -13,46 +13,12 @@ using Xunit;
 public class StageJobTests : GameTest
 {
 	/// <summary>
-	/// Runs typed commands; returns what they printed and what the frames logged.
-	/// </summary>
-	internal static string Do(params string[] lines)
-	{
-		TextWriter stdout = Console.Out, stderr = Console.Error;
-		StringWriter output = new StringWriter();
-		Console.SetOut(output);
-		Console.SetError(output);
-		try
-		{
-			foreach(string line in lines)
-				Program.Command(line);
-		}
-		finally
-		{
-			Console.SetOut(stdout);
-			Console.SetError(stderr);
-		}
-		return output.ToString();
-	}
-
-	/// <summary>
-	/// Commands that must run without a refusal or an exception.
-	/// </summary>
-	internal static void Ok(params string[] lines)
-	{
-		string output = Do(lines);
-		Assert.DoesNotContain("error:", output);
-		Assert.DoesNotContain("Exception", output);
-	}
-
-	/// <summary>
 	/// The example's start, the lobby, the first poster's battle dialog and its Battle button: stage 1-1.
 	/// </summary>
 	internal static void Enter(bool sign_in = false)
 	{
-		UnityHost.LoadScene("Title");
-		UnityHost.Frame();
-		Ok(sign_in ? "click Title.OnGoogleLoginBtnClick" : "", "click Title.StartGame", "wait 1",
-			"click bossWanted1.OnClick", "click battleDlg.OnBattleBtnClick", "wait 1");
+		Lobby(sign_in);
+		Ok("click bossWanted1.OnClick", "click battleDlg.OnBattleBtnClick", "wait 1");
 	}
 
 	/// <summary>
