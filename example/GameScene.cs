@@ -111,15 +111,7 @@ public static partial class Scenes
 		Child(ui.gamePauseDlg.dialog, "title").AddComponent<Text>().text = "PAUSE";
 		Child(ui.gameOverDlg.dialog, "title").AddComponent<Text>().text = "GAME OVER";
 		ui.gameOverDlg.aliveButton.onClick.AddListener(ui.gameOverDlg.OnAliveBtnClick);
-		UIOptionDlg option = ui.optionDlg;
-		option.bgmToggle.onValueChanged.AddListener(on => option.OnBgmToggleValueChanged());
-		option.fxSoundToggle.onValueChanged.AddListener(on => option.OnFxSoundToggleValueChanged());
-		ToggleGroup pageGroup = help.gameObject.AddComponent<ToggleGroup>();
-		for(int i = 0; i < help.page.Length; i++)
-		{
-			help.pageToggle[i].group = pageGroup;
-			help.page[i].AddComponent<Text>().text = "Help page " + (i + 1);
-		}
+		OptionAndHelp(ui.optionDlg, help);
 	}
 
 	/// <summary>

@@ -111,9 +111,7 @@ public static partial class Scenes
 
 		Placeholders.Fill(root);
 
-		UIOptionDlg option = ui.optionDlg;
-		option.bgmToggle.onValueChanged.AddListener(on => option.OnBgmToggleValueChanged());
-		option.fxSoundToggle.onValueChanged.AddListener(on => option.OnFxSoundToggleValueChanged());
+		OptionAndHelp(ui.optionDlg, help);
 
 		upgrade.equipToggle[0].isOn = true;
 		ToggleGroup equipGroup = upgrade.gameObject.AddComponent<ToggleGroup>();
@@ -123,7 +121,15 @@ public static partial class Scenes
 			upgrade.equipToggle[i].group = equipGroup;
 			upgrade.equipToggle[i].onValueChanged.AddListener(on => upgrade.OnEquipToggle(index));
 		}
+	}
 
+	/// <summary>
+	/// The option dialog's sound toggles wired to their handlers; the help pages' toggles in one group.
+	/// </summary>
+	static void OptionAndHelp(UIOptionDlg option, UIHelpDlg help)
+	{
+		option.bgmToggle.onValueChanged.AddListener(on => option.OnBgmToggleValueChanged());
+		option.fxSoundToggle.onValueChanged.AddListener(on => option.OnFxSoundToggleValueChanged());
 		ToggleGroup pageGroup = help.gameObject.AddComponent<ToggleGroup>();
 		for(int i = 0; i < help.page.Length; i++)
 		{
