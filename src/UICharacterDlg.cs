@@ -338,7 +338,7 @@ public class UICharacterDlg : UIDialogBase
         }
         // The reset runs only after the player confirms in the message box (text 1010000), through
         // the StatReset callback.
-        MainUIManager.I.messageBoxDlg.Enable(true, Main.I.textTable.list.dic[1010000].text, StatReset, null);
+        MainUIManager.I.messageBoxDlg.Enable(true, Main.I.textTable.list.dic[1010000].text, StatReset);
     }
     /// <summary>
     /// Runs when the confirmation arrives, so price and point totals are recomputed from the

@@ -159,6 +159,7 @@ public class UICommandDlg: UIDialogBase
         else if (str[0].Trim() == "reset hero")
         {
             UserInfo.I.playerDataList.list[0].Init();
+            UserInfo.I.playerDataList.list[0].SetValue();
             UserInfo.I.SaveData();
 
             SoundManager.I.PlaySound("FX_GetPotion");

@@ -136,7 +136,7 @@ public class LobbyJobTests : GameTest
 
 		Ok("click characterDlg.OnResetBtnClick");
 		Assert.Equal(T(1010000), Text("messageText"));
-		Ok("click messageBoxDlg.OnYesBtnClick");
+		Ok("click messageBoxDlg.OnOkBtnClick");
 		Assert.Equal((10f, 20, 2), (hero.vitality.value, hero.statPoint.value, UserInfo.I.jewelry.value));
 		Ok("click characterDlg.OnAddConBtnClick", "click characterDlg.OnSaveBtnClick");
 		Refused("click characterDlg.OnResetBtnClick");
@@ -335,6 +335,7 @@ public class LobbyJobTests : GameTest
 	[Fact]
 	public void Job13_CommandConsoleRunsEachCommandAndIgnoresOneWithoutValue()
 	{
+		Prefs(("10001:ui.pi.lv", 3));
 		Lobby();
 		UserInfo.PlayerData hero = Hero;
 		UIBossWanted[] posters = MainUIManager.I.monsterList.GetComponentsInChildren<UIBossWanted>();
@@ -353,8 +354,10 @@ public class LobbyJobTests : GameTest
 		Assert.Equal("무적 모드\n학살 모드\n모든 스테이지 오픈\n모든 아티펙트 오픈\n", Text("statText"));
 		Assert.Equal((true, false), (posters[1].button.interactable, posters[2].button.interactable));   // 90003 is coming soon
 
+		Assert.Equal(70, hero.maxExp.value);
 		Enter("reset hero");
 		Assert.Equal((3, 3), (hero.hpPotion.value, PlayerPrefs.GetInt("10001:ui.pi.hpt")));
+		Assert.Equal((1, 30, 1070f), (hero.level.value, hero.maxExp.value, hero.maxHp.value));
 		Enter("reset game");
 		Assert.True(UnityHost.quit);
 		UnityHost.Reset();
