@@ -250,6 +250,7 @@ public static partial class Scenes
 		{
 			GameObject go = Prefab("Player_" + id);
 			PhysicsObject body = Body(go, 80f, 200f, 1f, 0.2f, true);
+			body.enableXBounce = true;
 			// Blow and Level Up come only from idle states: the code waits for an attack clip (tag Attack) to end
 			// and would wait for ever if they cut it. Death is tagged Attack for the same wait.
 			string[] ground = { "Idle", "Walk", "Blow", "Attack1", "Attack2", "Attack3", "JumpAttack" };

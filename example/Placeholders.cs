@@ -9,7 +9,7 @@ public static class Placeholders
 	/// <summary>
 	/// Every null serialized reference of the game's components under root (and of those it adds)
 	/// gets a blank child named after its field (array slots: field name and index). Dialogs, the
-	/// tooltip, signs, the wait message and the loading bar start inactive.
+	/// tooltip, signs, the wait message, the loading bar and the stamp effect start inactive.
 	/// </summary>
 	public static void Fill(GameObject root)
 	{
@@ -58,7 +58,7 @@ public static class Placeholders
 			value = Add(go, type);
 		foreach(Component c in go.GetComponents<MonoBehaviour>())
 			queue.Enqueue(c);
-		if(value is UIDialogBase || value is UITooltipWindow || value is UIGoSign || value is UIWarningSign || name == "waitMessage" || name == "LoadingBar")
+		if(value is UIDialogBase || value is UITooltipWindow || value is UIGoSign || value is UIWarningSign || name == "waitMessage" || name == "LoadingBar" || name == "completeEffect")
 			go.SetActive(false);
 		return value;
 	}

@@ -291,6 +291,7 @@ public class LobbyJobTests : GameTest
 		Ok("wait 2");
 		Assert.Equal(99999888, UserInfo.I.gold.value);
 		Assert.False(Shown(MainUIManager.I.messageBoxDlg));
+		Assert.False(Shown(MainUIManager.I.monsterList.completeEffect));   // shown only while stamping
 	}
 
 	[Fact]

@@ -184,7 +184,10 @@ public class StageRuleTests : GameTest
 		Assert.True(S.IsMoveLock());
 		Assert.Equal(640f, S.moveLockMinXPos);
 		Assert.Equal(2560f, S.moveLockMaxXPos);
-		Ok("wait 10.5");
+		P.Damage(0f, 200f, new Vector3(1f, 0f, 0f), 0, false);   // a knockback far past the lock
+		Ok("wait 0.5");
+		Assert.InRange(P.transform.position.x, 640f, 2560f);
+		Ok("wait 10");
 		Assert.NotEmpty(S.enemyList);
 		Assert.False(S.sectionInfoList.dic[1].clear);           // time is up, enemies are not
 		foreach(EnemyBase e in S.enemyList.ToList())

@@ -74,6 +74,10 @@ namespace GoogleMobileAds.Api
 
 		public void Show()
 		{
+			// A loaded interstitial is used up once shown.
+			if(!loaded)
+				return;
+			loaded = false;
 			shown = true;
 			Console.WriteLine("[GoogleMobileAds] interstitial shown");
 		}
