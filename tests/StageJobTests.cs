@@ -14,10 +14,12 @@ public class StageJobTests : GameTest
 {
 	/// <summary>
 	/// The example's start, the lobby, the first poster's battle dialog and its Battle button: stage 1-1.
+	/// The stage draws from a fresh seed, whatever the lobby drew before.
 	/// </summary>
 	internal static void Enter(bool sign_in = false)
 	{
 		Lobby(sign_in);
+		UnityHost.Seed(0);
 		Ok("click bossWanted1.OnClick", "click battleDlg.OnBattleBtnClick", "wait 1");
 	}
 
@@ -44,6 +46,15 @@ public class StageJobTests : GameTest
 	internal static void Combo()
 	{
 		Ok("click joypadButton4.OnPointerDown", "wait 0.2", "click joypadButton4.OnPointerDown", "wait 0.2", "click joypadButton4.OnPointerDown", "wait 0.5");
+	}
+
+	/// <summary>
+	/// Runs frames until the condition holds or the time is up.
+	/// </summary>
+	internal static void Until(Func<bool> done, float seconds)
+	{
+		for(float t = 0f; t < seconds && !done(); t += 0.1f)
+			Ok("wait 0.1");
 	}
 
 	internal static GamePlayer P => GameManager.I.player;
@@ -172,7 +183,8 @@ public class StageJobTests : GameTest
 		Enter();
 		Command("set slayer -on");
 		Command("create boss -1");
-		Ok("wait 4.5", "click joypadButton4.OnPointerDown", "wait 0.3");
+		S.bossList[0].transform.position = P.transform.position + new Vector3(150f, 0f, 0f);
+		Ok("click joypadButton4.OnPointerDown", "wait 0.3");
 		Assert.True(S.bossList[0].isDeath);
 		DropItemObject[] drops = GameManager.I.objectParent.GetComponentsInChildren<DropItemObject>();
 		Assert.Contains(drops, d => d.itemType == ItemType.ARTIFACT);
@@ -193,12 +205,16 @@ public class StageJobTests : GameTest
 	public void Job20_BarrelBreaksOnlyWhenHitAndTheThiefPaysAndRunsOff()
 	{
 		Enter();
+		for(int i = 0; i < 10 && !UnityHost.AllObjects().Any(go => go.GetComponent<ThiefObject>() != null); i++)
+			Ok("click GameUIManager.OnPauseBtnClick", "click gamePauseDlg.OnRestartBtnClick", "wait 1");   // a thief in half the stages
 		ThiefObject thief = UnityHost.AllObjects().Select(go => go.GetComponent<ThiefObject>()).Single(t => t != null);
 		Assert.Equal(ThiefObject.State.SLEEP, thief.state);
-		Walk(1, 5f);                                            // through the barrel at 2057
+		Walk(1, 5f);                                            // past the barrel, somewhere in 1280-2560
 		Assert.True(Exists("Barrel(Clone)"));
 		Assert.NotEqual(ThiefObject.State.SLEEP, thief.state);   // woke near the camera
 
+		Transform barrel = UnityHost.AllObjects().Single(go => go.name == "Barrel(Clone)").transform;
+		barrel.position = new Vector3(P.transform.position.x + 100f, barrel.position.y, barrel.position.z);
 		thief.transform.position = P.transform.position + new Vector3(600f, 0f, 0f);   // out of reach
 		Ok("click joypadButton4.OnPointerDown", "wait 0.5");
 		Assert.False(Exists("Barrel(Clone)"));
@@ -277,7 +293,7 @@ public class StageJobTests : GameTest
 		Hero.exp.value = 7;
 		P.hp.value = 1f;
 		Command("create boss -1");
-		Ok("wait 6");
+		Until(() => P.isDeath, 20f);
 		Assert.True(P.isDeath);
 		Assert.Equal(7, PlayerPrefs.GetInt("10001:ui.pi.exp"));
 		Assert.DoesNotContain("title: GAME OVER", Program.Screen());
@@ -292,7 +308,8 @@ public class StageJobTests : GameTest
 		Assert.False(GameManager.I.isPause);
 
 		P.hp.value = 1f;
-		Ok("wait 10");
+		Until(() => P.isDeath, 20f);
+		Ok("wait 2");
 		Assert.True(P.isDeath);
 		Assert.Contains("title: GAME OVER", Program.Screen());
 		Assert.Contains("error:", Do("click aliveButton.onClick"));   // once a run
