@@ -6,7 +6,8 @@ public static partial class Scenes
 {
 	static readonly int[] StageIds = { 90001, 90002, 90003 };
 	static readonly int[] BossIds = { 30101, 30105, 30103 };
-	static readonly int[] ArtifactIds = { 40001, 40002, 40003, 40004, 40005, 40006 };
+	static readonly int[] ArtifactIds = { 40001, 40002, 40003, 40004, 40005, 40006, 40007, 40008, 40009, 40010,
+		40011, 40012, 40013, 40014, 40015, 40016, 40017, 40018, 40019, 40020 };
 	static readonly int[] EquipLevels = { 1, 2, 3, 4, 5 };
 
 	static void BuildMain()

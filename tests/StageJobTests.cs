@@ -247,6 +247,11 @@ public class StageJobTests : GameTest
 		P.hp.value = 900f;
 		Ok("click GameUIManager.OnHpPotionClick");
 		Assert.Equal(1070f, P.hp.value);
+		Main.I.artifactTable.list.dic[40015].percent.value = 0f;  // HP_POSION_DOUBLE_P x2, always
+		Hero.equipArtifactDataArray[0].artifactId = 40015;
+		P.hp.value = 10f;
+		Ok("click GameUIManager.OnHpPotionClick");
+		Assert.Equal(1010f, P.hp.value);
 		Hero.hpPotion.value = 0;
 		P.hp.value = 300f;
 		Ok("click GameUIManager.OnHpPotionClick");

@@ -327,22 +327,22 @@ public class StageRuleTests : GameTest
 	public void KillRewardsCountArtifactAndBossMultipliers()
 	{
 		Enter();
-		ArtifactTable.ArtifactData expUp = Main.I.artifactTable.list.dic[40005], bossUp = Main.I.artifactTable.list.dic[40001];
-		expUp.percent.value = 0f;                                // EXP_UP_P x2, always
-		typeof(ArtifactTable.ArtifactData).GetProperty("type").SetValue(bossUp, ArtifactType.BOSS_KILL_POINT_DOUBLE);
-		bossUp.value.value = 3f;                                 // no table row has this type
+		Main.I.artifactTable.list.dic[40005].percent.value = 0f;  // EXP_UP_P x2, always
 		Hero.equipArtifactDataArray[0].artifactId = 40005;
-		Hero.equipArtifactDataArray[1].artifactId = 40001;
+		Hero.equipArtifactDataArray[1].artifactId = 40020;       // BOSS_KILL_POINT_DOUBLE x2
+		Hero.equipArtifactDataArray[2].artifactId = 40014;       // ENEMY_KILL_HP_REGEN 5 % of max HP
 
+		P.hp.value = 100f;
 		Spawn(30001, 1).Death();
+		Assert.Equal(153.5f, P.hp.value);
 		Assert.Equal(20, Hero.exp.value);                        // 10 + 10 x (2 - 1)
 		Assert.Equal(10, UserInfo.I.score.value);
 		Assert.Equal(1, UserInfo.I.killCount.value);
 
 		EnemyBase boss = Spawn(30101, 1);
 		int gold = boss.gold.value;
-		Assert.Equal(gold * 3, Coins(() => boss.Death()).Sum());
-		Assert.Equal(20 + 100 + 100 + 200, Hero.exp.value);
+		Assert.Equal(gold * 2, Coins(() => boss.Death()).Sum());
+		Assert.Equal(20 + 100 + 100 + 100, Hero.exp.value);
 		Assert.Equal(110, UserInfo.I.score.value);
 		Assert.True(Exists("Artifact(Clone)"));
 
@@ -352,7 +352,7 @@ public class StageRuleTests : GameTest
 		int artifacts = UnityHost.AllObjects().Count(go => go.name == "Artifact(Clone)");
 		Spawn(30101, 1).Death();
 		Assert.Equal(artifacts, UnityHost.AllObjects().Count(go => go.name == "Artifact(Clone)"));
-		Assert.Equal(420, Hero.exp.value);                       // none at max level
+		Assert.Equal(320, Hero.exp.value);                       // none at max level
 		Assert.Equal(3, UserInfo.I.killCount.value);
 	}
 }

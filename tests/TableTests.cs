@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 public class TableTests : GameTest
@@ -110,6 +111,7 @@ public class TableTests : GameTest
 		Assert.True(table.Init());
 		for(int i = 0; i < table.list.list.Count; i++)
 			Assert.Equal(i, table.list.list[i].index);
+		Assert.Equal(Enum.GetValues<ArtifactType>()[1..], table.list.list.Select(a => a.type).OrderBy(t => t));   // one of each type
 		ArtifactTable.ArtifactData shield = table.list.dic[40003];
 		Assert.Equal(ArtifactType.INVINCIBILE_P, shield.type);
 		Assert.Equal(2f, shield.value.value);
