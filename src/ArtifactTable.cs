@@ -3,6 +3,7 @@ using System;
 using System.Xml;
 using System.Xml.Schema;
 using System.IO;
+using System.Globalization;
 
 /// <summary>
 /// Every artifact row from Xml/Artifact, keyed by artifact id. index is the row's position in the
@@ -64,8 +65,8 @@ public class ArtifactTable
 					case "ID": tableData = new ArtifactData(); tableData.id = int.Parse(schemaReader.ReadString()); tableData.index = list.list.Count; list.Add(tableData.id, tableData); break;
 					// Type is the ArtifactType value as an integer, e.g. 1 is ATK_UP.
 					case "Type": tableData.type = (ArtifactType)int.Parse(schemaReader.ReadString()); break;
-					case "Value": tableData.value.value = float.Parse(schemaReader.ReadString()); break;
-					case "Percent": tableData.percent.value = float.Parse(schemaReader.ReadString()); break;
+					case "Value": tableData.value.value = float.Parse(schemaReader.ReadString(), CultureInfo.InvariantCulture); break;
+					case "Percent": tableData.percent.value = float.Parse(schemaReader.ReadString(), CultureInfo.InvariantCulture); break;
 					case "EffectFlag": tableData.effectFlag = int.Parse(schemaReader.ReadString()); break;
 					case "NameID": tableData.nameId = int.Parse(schemaReader.ReadString()); break;
 					case "DescriptionID": tableData.descriptionId = int.Parse(schemaReader.ReadString()); break;

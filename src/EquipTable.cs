@@ -3,6 +3,7 @@ using System;
 using System.Xml;
 using System.Xml.Schema;
 using System.IO;
+using System.Globalization;
 
 /// <summary>
 /// Every equipment row from Xml/Equip, keyed by equip id. Each row names its two stats and holds
@@ -82,8 +83,8 @@ public class EquipTable
 					// Each Level starts a value row of the current equipment; Value1 and Value2 after
 					// it belong to that row.
 					case "Level": valueData = new EquipValueData(); valueData.level = int.Parse(schemaReader.ReadString()); tableData.valueList.Add(valueData.level, valueData); break;
-					case "Value1": valueData.value1.value = float.Parse(schemaReader.ReadString()); break;
-					case "Value2": valueData.value2.value = float.Parse(schemaReader.ReadString()); break;
+					case "Value1": valueData.value1.value = float.Parse(schemaReader.ReadString(), CultureInfo.InvariantCulture); break;
+					case "Value2": valueData.value2.value = float.Parse(schemaReader.ReadString(), CultureInfo.InvariantCulture); break;
 				}
 			}
 		}

@@ -3,6 +3,7 @@ using System;
 using System.Xml;
 using System.Xml.Schema;
 using System.IO;
+using System.Globalization;
 
 /// <summary>
 /// Level 1 stats of every monster from Xml/Monster, keyed by monster id. The id is also the
@@ -71,16 +72,16 @@ public class MonsterTable
 				switch (node)
 				{
 					case "ID": tableData = new MonsterData(); tableData.id = int.Parse(schemaReader.ReadString()); list.Add(tableData.id, tableData); break;
-					case "HP": tableData.hp.value = float.Parse(schemaReader.ReadString()); break;
-					case "Attack": tableData.attack.value = float.Parse(schemaReader.ReadString()); break;
-					case "Defence": tableData.defence.value = float.Parse(schemaReader.ReadString()); break;
-					case "Speed": tableData.speed.value = float.Parse(schemaReader.ReadString()); break;
+					case "HP": tableData.hp.value = float.Parse(schemaReader.ReadString(), CultureInfo.InvariantCulture); break;
+					case "Attack": tableData.attack.value = float.Parse(schemaReader.ReadString(), CultureInfo.InvariantCulture); break;
+					case "Defence": tableData.defence.value = float.Parse(schemaReader.ReadString(), CultureInfo.InvariantCulture); break;
+					case "Speed": tableData.speed.value = float.Parse(schemaReader.ReadString(), CultureInfo.InvariantCulture); break;
 					case "Exp": tableData.exp.value = int.Parse(schemaReader.ReadString()); break;
 					case "Score": tableData.score.value = int.Parse(schemaReader.ReadString()); break;
 					case "GoldMin": tableData.goldMin.value = int.Parse(schemaReader.ReadString()); break;
 					case "GoldMax": tableData.goldMax.value = int.Parse(schemaReader.ReadString()); break;
 					// Chance in percent (0..100) that a kill drops gold.
-					case "GoldPer": tableData.goldPercent.value = float.Parse(schemaReader.ReadString()); break;
+					case "GoldPer": tableData.goldPercent.value = float.Parse(schemaReader.ReadString(), CultureInfo.InvariantCulture); break;
 				}
 			}
 		}

@@ -3,6 +3,7 @@ using System;
 using System.Xml;
 using System.Xml.Schema;
 using System.IO;
+using System.Globalization;
 
 /// <summary>
 /// Every hero row from Xml/Player, keyed by player id: base stats, the ids of the five pieces of
@@ -96,13 +97,13 @@ public class PlayerTable
 				switch (node)
 				{
 					case "ID": tableData = new PlayerData(); tableData.id = int.Parse(schemaReader.ReadString()); list.Add(tableData.id, tableData); break;
-					case "VIT": tableData.vitality.value = float.Parse(schemaReader.ReadString()); break;
-					case "INT": tableData.intelligence.value = float.Parse(schemaReader.ReadString()); break;
-					case "STM": tableData.stamina.value = float.Parse(schemaReader.ReadString()); break;
-					case "STR": tableData.strength.value = float.Parse(schemaReader.ReadString()); break;
-					case "CON": tableData.constitution.value = float.Parse(schemaReader.ReadString()); break;
-					case "DEX": tableData.dexterity.value = float.Parse(schemaReader.ReadString()); break;
-					case "AGL": tableData.agility.value = float.Parse(schemaReader.ReadString()); break;
+					case "VIT": tableData.vitality.value = float.Parse(schemaReader.ReadString(), CultureInfo.InvariantCulture); break;
+					case "INT": tableData.intelligence.value = float.Parse(schemaReader.ReadString(), CultureInfo.InvariantCulture); break;
+					case "STM": tableData.stamina.value = float.Parse(schemaReader.ReadString(), CultureInfo.InvariantCulture); break;
+					case "STR": tableData.strength.value = float.Parse(schemaReader.ReadString(), CultureInfo.InvariantCulture); break;
+					case "CON": tableData.constitution.value = float.Parse(schemaReader.ReadString(), CultureInfo.InvariantCulture); break;
+					case "DEX": tableData.dexterity.value = float.Parse(schemaReader.ReadString(), CultureInfo.InvariantCulture); break;
+					case "AGL": tableData.agility.value = float.Parse(schemaReader.ReadString(), CultureInfo.InvariantCulture); break;
 					case "Helmet_ID": tableData.helmetId = int.Parse(schemaReader.ReadString()); break;
 					case "Armor_ID": tableData.armorId = int.Parse(schemaReader.ReadString()); break;
 					case "Pants_ID": tableData.pantsId = int.Parse(schemaReader.ReadString()); break;
@@ -111,10 +112,10 @@ public class PlayerTable
 					case "MaxLevel": tableData.maxLevel.value = int.Parse(schemaReader.ReadString()); break;
 					// Skill1 is the skill, Skill2 the jump skill. MP is its cost, ATK multiplies the
 					// hero's attack.
-					case "Skill1_MP": tableData.skillData[0].mp.value = float.Parse(schemaReader.ReadString()); break;
-					case "Skill1_ATK": tableData.skillData[0].atk.value = float.Parse(schemaReader.ReadString()); break;
-					case "Skill2_MP": tableData.skillData[1].mp.value = float.Parse(schemaReader.ReadString()); break;
-					case "Skill2_ATK": tableData.skillData[1].atk.value = float.Parse(schemaReader.ReadString()); break;
+					case "Skill1_MP": tableData.skillData[0].mp.value = float.Parse(schemaReader.ReadString(), CultureInfo.InvariantCulture); break;
+					case "Skill1_ATK": tableData.skillData[0].atk.value = float.Parse(schemaReader.ReadString(), CultureInfo.InvariantCulture); break;
+					case "Skill2_MP": tableData.skillData[1].mp.value = float.Parse(schemaReader.ReadString(), CultureInfo.InvariantCulture); break;
+					case "Skill2_ATK": tableData.skillData[1].atk.value = float.Parse(schemaReader.ReadString(), CultureInfo.InvariantCulture); break;
 				}
 			}
 		}

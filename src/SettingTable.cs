@@ -3,6 +3,7 @@ using System;
 using System.Xml;
 using System.Xml.Schema;
 using System.IO;
+using System.Globalization;
 
 /// <summary>
 /// Named rows of numbers from Xml/Setting, keyed by name. A row's Value element holds its numbers
@@ -62,7 +63,7 @@ public class SettingTable
 						for( int i = 0; i < values.Length; i++ )
 						{
 							tableData.value[i] = new ProtectFloat("st.set.val");
-							tableData.value[i].value = float.Parse(values[i]);
+							tableData.value[i].value = float.Parse(values[i], CultureInfo.InvariantCulture);
 						}
 						break;
 				}

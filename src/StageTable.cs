@@ -3,6 +3,7 @@ using System;
 using System.Xml;
 using System.Xml.Schema;
 using System.IO;
+using System.Globalization;
 
 /// <summary>
 /// Holds every stage row from Xml/Stage, keyed by stage id.
@@ -188,7 +189,7 @@ public class StageTable
 						// the last slot read.
 						if( artIndex != 0 )
 						{
-							artData.percent.value = float.Parse( schemaReader.ReadString() );
+							artData.percent.value = float.Parse( schemaReader.ReadString(), CultureInfo.InvariantCulture );
 						}
 					}
 				}

@@ -3,6 +3,7 @@ using System;
 using System.Xml;
 using System.Xml.Schema;
 using System.IO;
+using System.Globalization;
 
 /// <summary>
 /// Section spawn settings for one sub-stage. Sub-stage 12 reads Xml/Stage/12.
@@ -138,8 +139,8 @@ public class SubStageTable
 					// SectionType.
 					case "Type": sectionData.sectionType = (SectionType)int.Parse(schemaReader.ReadString()); break;
 					case "Level": sectionData.level = int.Parse(schemaReader.ReadString()); break;
-					case "Time": sectionData.sectionTime = float.Parse(schemaReader.ReadString()); break;
-					case "CreateTime": sectionData.createMonsterTime = float.Parse(schemaReader.ReadString()); break;
+					case "Time": sectionData.sectionTime = float.Parse(schemaReader.ReadString(), CultureInfo.InvariantCulture); break;
+					case "CreateTime": sectionData.createMonsterTime = float.Parse(schemaReader.ReadString(), CultureInfo.InvariantCulture); break;
 					case "ItemBox": sectionData.itemBoxCount = int.Parse(schemaReader.ReadString()); break;
 					case "Boss_ID": sectionData.bossId = int.Parse(schemaReader.ReadString()); break;
 					case "Boss_Level": sectionData.bossLevel = int.Parse(schemaReader.ReadString()); break;
@@ -147,23 +148,23 @@ public class SubStageTable
 					case "Mon1_ID": sectionData.emenyData[0].id = int.Parse(schemaReader.ReadString()); break;
 					case "Mon1_Min": sectionData.emenyData[0].min = int.Parse(schemaReader.ReadString()); break;
 					case "Mon1_Max": sectionData.emenyData[0].max = int.Parse(schemaReader.ReadString()); break;
-					case "Mon1_Per": sectionData.emenyData[0].percent = float.Parse(schemaReader.ReadString()); break;
+					case "Mon1_Per": sectionData.emenyData[0].percent = float.Parse(schemaReader.ReadString(), CultureInfo.InvariantCulture); break;
 					case "Mon2_ID": sectionData.emenyData[1].id = int.Parse(schemaReader.ReadString()); break;
 					case "Mon2_Min": sectionData.emenyData[1].min = int.Parse(schemaReader.ReadString()); break;
 					case "Mon2_Max": sectionData.emenyData[1].max = int.Parse(schemaReader.ReadString()); break;
-					case "Mon2_Per": sectionData.emenyData[1].percent = float.Parse(schemaReader.ReadString()); break;
+					case "Mon2_Per": sectionData.emenyData[1].percent = float.Parse(schemaReader.ReadString(), CultureInfo.InvariantCulture); break;
 					case "Mon3_ID": sectionData.emenyData[2].id = int.Parse(schemaReader.ReadString()); break;
 					case "Mon3_Min": sectionData.emenyData[2].min = int.Parse(schemaReader.ReadString()); break;
 					case "Mon3_Max": sectionData.emenyData[2].max = int.Parse(schemaReader.ReadString()); break;
-					case "Mon3_Per": sectionData.emenyData[2].percent = float.Parse(schemaReader.ReadString()); break;
+					case "Mon3_Per": sectionData.emenyData[2].percent = float.Parse(schemaReader.ReadString(), CultureInfo.InvariantCulture); break;
 					case "Mon4_ID": sectionData.emenyData[3].id = int.Parse(schemaReader.ReadString()); break;
 					case "Mon4_Min": sectionData.emenyData[3].min = int.Parse(schemaReader.ReadString()); break;
 					case "Mon4_Max": sectionData.emenyData[3].max = int.Parse(schemaReader.ReadString()); break;
-					case "Mon4_Per": sectionData.emenyData[3].percent = float.Parse(schemaReader.ReadString()); break;
+					case "Mon4_Per": sectionData.emenyData[3].percent = float.Parse(schemaReader.ReadString(), CultureInfo.InvariantCulture); break;
 					case "Mon5_ID": sectionData.emenyData[4].id = int.Parse(schemaReader.ReadString()); break;
 					case "Mon5_Min": sectionData.emenyData[4].min = int.Parse(schemaReader.ReadString()); break;
 					case "Mon5_Max": sectionData.emenyData[4].max = int.Parse(schemaReader.ReadString()); break;
-					case "Mon5_Per": sectionData.emenyData[4].percent = float.Parse(schemaReader.ReadString()); break;
+					case "Mon5_Per": sectionData.emenyData[4].percent = float.Parse(schemaReader.ReadString(), CultureInfo.InvariantCulture); break;
 				}
 			}
 		}

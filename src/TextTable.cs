@@ -3,6 +3,7 @@ using System;
 using System.Xml;
 using System.Xml.Schema;
 using System.IO;
+using System.Globalization;
 
 public class TextTable
 {
@@ -89,7 +90,7 @@ public class TextTable
 					// The file stores line breaks as the two characters backslash and n. These
 					// become real newlines, so "A\nB" shows on two lines.
 					case "Text": tableData.text = schemaReader.ReadString().Replace("\\n", "\n"); break;
-						case "FontScale": tableData.fontScale = float.Parse(schemaReader.ReadString()); break;
+						case "FontScale": tableData.fontScale = float.Parse(schemaReader.ReadString(), CultureInfo.InvariantCulture); break;
 				}
 			}
 		}

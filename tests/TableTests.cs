@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -89,6 +90,27 @@ public class TableTests : GameTest
 		Assert.Equal(4, table.list.dic["Player Extra Stats"].value.Length);
 		Assert.Equal(7, table.list.dic["Monster Increase Stats"].value.Length);
 		Assert.Equal(8, table.list.dic["Item Drop Object Stats"].value.Length);
+	}
+
+	[Fact]
+	public void DecimalsReadAlikeOnADeviceWithADecimalComma()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			SettingTable setting = new SettingTable();
+			EquipTable equip = new EquipTable();
+			MonsterTable monster = new MonsterTable();
+			Assert.True(setting.Init() && equip.Init() && monster.Init());
+			Assert.Equal(0.5f, setting.list.dic["Player Increase Stats"].value[5].value);
+			Assert.Equal(0.2f, equip.list.dic[20004].valueList.dic[1].value1.value);
+			Assert.Equal(3.5f, monster.list.dic[30003].speed.value);
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 
 	[Fact]
