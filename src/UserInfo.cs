@@ -682,8 +682,8 @@ public class UserInfo : MonoBehaviour
     /// </summary>
     public void LoadData ()
     {
-        gold.value = PlayerPrefs.GetInt (gold.logName, 99998888);
-        jewelry.value = PlayerPrefs.GetInt (jewelry.logName, 99998888);
+        gold.value = PlayerPrefs.GetInt (gold.logName, 0);
+        jewelry.value = PlayerPrefs.GetInt (jewelry.logName, 0);
         score.value = PlayerPrefs.GetInt (score.logName, 0);
         killCount.value = PlayerPrefs.GetInt (killCount.logName, 0);
 

@@ -66,7 +66,7 @@ public class LobbyJobTests : GameTest
 		Ok("key Escape");
 		Assert.True(UnityHost.quit);
 		UnityHost.Reset();
-		Assert.Equal(99998888, PlayerPrefs.GetInt("ui.pi.gd", -1));   // saved on the way out
+		Assert.Equal(0, PlayerPrefs.GetInt("ui.pi.gd", -1));   // saved on the way out
 	}
 
 	[Fact]
@@ -96,7 +96,7 @@ public class LobbyJobTests : GameTest
 		Prefs(("ui.pi.jw", 56), ("10001:ui.pi.sp", 1));
 		Lobby();
 		MainUIManager ui = MainUIManager.I;
-		Assert.Contains("goldCountText: 99,998,888\njewelryCountText: 56\n", Program.Screen());
+		Assert.Contains("goldCountText: 0\njewelryCountText: 56\n", Program.Screen());   // a new player has no gold
 		Assert.True(ui.characterExclamationMark.enabled);
 		Assert.False(ui.shopExclamationMark.enabled);
 		Main.I.shopAdsTime = 300;
@@ -112,7 +112,7 @@ public class LobbyJobTests : GameTest
 		Ok("key Escape", "click gameExitDlg.OnExitBtnClick");
 		Assert.True(UnityHost.quit);
 		UnityHost.Reset();
-		Assert.Equal(99998888, PlayerPrefs.GetInt("ui.pi.gd", -1));
+		Assert.Equal(0, PlayerPrefs.GetInt("ui.pi.gd", -1));
 
 		Lobby(signIn: true);
 		Assert.True(Shown(MainUIManager.I.googlePlayGameButton));
@@ -280,7 +280,7 @@ public class LobbyJobTests : GameTest
 		Assert.Contains("not interactable", Do("click bossWanted2.OnClick"));
 		Assert.Equal("1,000G", posters[0].goldText.text);
 		Ok("wait 1");
-		Assert.Equal(99999888, UserInfo.I.gold.value);
+		Assert.Equal(1000, UserInfo.I.gold.value);
 		Assert.Equal(T(1010008).Replace("[V]", "1,000"), Text("messageText"));
 		Assert.Equal(("0G", true, true), (posters[0].goldText.text, posters[0].completeImage.enabled, MainUIManager.I.eventSystem.activeSelf));
 		Assert.Equal((true, false), (posters[1].button.interactable, posters[1].lockImage.enabled));
@@ -289,7 +289,7 @@ public class LobbyJobTests : GameTest
 		UnityHost.Reset();
 		Lobby();
 		Ok("wait 2");
-		Assert.Equal(99999888, UserInfo.I.gold.value);
+		Assert.Equal(1000, UserInfo.I.gold.value);
 		Assert.False(Shown(MainUIManager.I.messageBoxDlg));
 		Assert.False(Shown(MainUIManager.I.monsterList.completeEffect));   // shown only while stamping
 	}
@@ -336,7 +336,7 @@ public class LobbyJobTests : GameTest
 	[Fact]
 	public void Job13_CommandConsoleRunsEachCommandAndIgnoresOneWithoutValue()
 	{
-		Prefs(("10001:ui.pi.lv", 3));
+		Prefs(("10001:ui.pi.lv", 3), ("ui.pi.gd", 77), ("ui.pi.jw", 66));
 		Lobby();
 		UserInfo.PlayerData hero = Hero;
 		UIBossWanted[] posters = MainUIManager.I.monsterList.GetComponentsInChildren<UIBossWanted>();
@@ -345,7 +345,7 @@ public class LobbyJobTests : GameTest
 		int played = source.played.Count;
 		Enter("set gold", "set jewelry", "set hp potion", "set mp potion", "set invincibility", "set slayer", "stage open", "artifact open");
 		Assert.Equal(played, source.played.Count);
-		Assert.Equal((99998888, 99998888, 3, 3), (UserInfo.I.gold.value, UserInfo.I.jewelry.value, hero.hpPotion.value, hero.mpPotion.value));
+		Assert.Equal((77, 66, 3, 3), (UserInfo.I.gold.value, UserInfo.I.jewelry.value, hero.hpPotion.value, hero.mpPotion.value));
 		Assert.False(UICommandDlg.invincibility || UICommandDlg.slayer || UICommandDlg.allStageOpen || UICommandDlg.allArtifactOpen);
 
 		Enter("set gold -5000", "set jewelry -7", "set hp potion -9", "set mp potion -8",

@@ -68,7 +68,7 @@ public class StageJobTests : GameTest
 	{
 		Enter();
 		string screen = Program.Screen();
-		foreach(string line in new[] { "scene: Game", "stageText: STAGE 1-1", "scoreText: SCORE : 0", "goldText: 99,998,888", "hpPotionText: 3", "playerHpText: 1,070/1,070" })
+		foreach(string line in new[] { "scene: Game", "stageText: STAGE 1-1", "scoreText: SCORE : 0", "goldText: 0", "hpPotionText: 3", "playerHpText: 1,070/1,070" })
 			Assert.Contains(line, screen);
 		Assert.Equal("Player_10001(Clone)", P.name);
 		Assert.False(GameUIManager.I.fadeRect.gameObject.activeSelf);
@@ -189,11 +189,11 @@ public class StageJobTests : GameTest
 		DropItemObject[] drops = GameManager.I.objectParent.GetComponentsInChildren<DropItemObject>();
 		Assert.Contains(drops, d => d.itemType == ItemType.ARTIFACT);
 		Assert.All(drops, d => Assert.False(d.enableGain));
-		Assert.Equal(99998888, UserInfo.I.gold.value);         // not before the bounce
+		Assert.Equal(0, UserInfo.I.gold.value);                // not before the bounce
 		Ok("wait 2");
 		int right = drops.Where(d => d.itemType == ItemType.GOLD && d.transform.position.x > 640f).Sum(d => d.count.value);
 		Walk(1, 2f);
-		Assert.Equal(99998888 + right, UserInfo.I.gold.value);
+		Assert.Equal(right, UserInfo.I.gold.value);
 		Walk(-1, 3f);
 		Assert.True(GameUIManager.I.gainArtifactDlg.dialog.activeInHierarchy);
 		Assert.True(GameManager.I.isPause);
