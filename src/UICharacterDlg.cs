@@ -68,6 +68,8 @@ public class UICharacterDlg : UIDialogBase
     ProtectFloat _oldDex;
     ProtectFloat _oldCon;
     ProtectFloat _oldInt;
+
+    GameObject[] _equipIcon = new GameObject[5];
     /// <summary>
     /// Both _oldStatPoint and _oldSp are built with the key "uicd.osp". Keep this in mind before
     /// changing how ProtectInt or ProtectFloat use their key.
@@ -716,9 +718,15 @@ public class UICharacterDlg : UIDialogBase
             GameObject go = null;
             RectTransform rt = null;
 
-            // A fresh icon is instantiated under each slot every time the dialog opens. No code
-            // here removes the previous ones.
+            // A fresh icon is instantiated under each slot every time the dialog opens, in place
+            // of the previous one.
+            for (int i = 0; i < _equipIcon.Length; i++)
+            {
+                Destroy(_equipIcon[i]);
+            }
+
             go = Instantiate(helmetIconPrefab);
+            _equipIcon[0] = go;
             rt = go.GetComponent<RectTransform>();
             rt.SetParent(equipSlot[0].transform);
             rt.anchoredPosition3D = Vector3.zero;
@@ -726,6 +734,7 @@ public class UICharacterDlg : UIDialogBase
             go.GetComponent<SingleImage>().SetImage(ud.helmetLevel.value);
 
             go = Instantiate(armorIconPrefab);
+            _equipIcon[1] = go;
             rt = go.GetComponent<RectTransform>();
             rt.SetParent(equipSlot[1].transform);
             rt.anchoredPosition3D = Vector3.zero;
@@ -733,6 +742,7 @@ public class UICharacterDlg : UIDialogBase
             go.GetComponent<SingleImage>().SetImage(ud.armorLevel.value);
 
             go = Instantiate(pantsIconPrefab);
+            _equipIcon[2] = go;
             rt = go.GetComponent<RectTransform>();
             rt.SetParent(equipSlot[2].transform);
             rt.anchoredPosition3D = Vector3.zero;
@@ -740,6 +750,7 @@ public class UICharacterDlg : UIDialogBase
             go.GetComponent<SingleImage>().SetImage(ud.pantsLevel.value);
 
             go = Instantiate(shoesIconPrefab);
+            _equipIcon[3] = go;
             rt = go.GetComponent<RectTransform>();
             rt.SetParent(equipSlot[3].transform);
             rt.anchoredPosition3D = Vector3.zero;
@@ -747,6 +758,7 @@ public class UICharacterDlg : UIDialogBase
             go.GetComponent<SingleImage>().SetImage(ud.shoesLevel.value);
 
             go = Instantiate(weaponIconPrefab);
+            _equipIcon[4] = go;
             rt = go.GetComponent<RectTransform>();
             rt.SetParent(equipSlot[4].transform);
             rt.anchoredPosition3D = Vector3.zero;

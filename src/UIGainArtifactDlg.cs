@@ -12,6 +12,8 @@ public class UIGainArtifactDlg : UIDialogBase
     public Text nameText;
     public Text descriptionText;
 
+    private GameObject _icon;
+
 	// Use this for initialization
 	void Start()
     {
@@ -36,9 +38,11 @@ public class UIGainArtifactDlg : UIDialogBase
         
         if (enable)
         {
-            // A new icon is created on every open and parented under iconSlot; icons from earlier
-            // opens are not removed here.
+            // A new icon is created on every open and parented under iconSlot; the icon of the
+            // earlier open is removed.
+            Destroy(_icon);
             GameObject icon = Instantiate(artifactIconPrefab);
+            _icon = icon;
             RectTransform iconRtf = icon.GetComponent<RectTransform>();
             iconRtf.SetParent(iconSlot.transform);
             iconRtf.anchoredPosition3D = Vector3.zero;

@@ -43,6 +43,8 @@ public class UIInventoryDlg: UIDialogBase
     [HideInInspector]
     public List<UIInventorySlot> inventorySlotList = new List<UIInventorySlot>();
 
+    private GameObject[] _equipIcon = new GameObject[5];
+
 	// Use this for initialization
 	void Start()
     {
@@ -281,9 +283,15 @@ public class UIInventoryDlg: UIDialogBase
             GameObject icon;
             RectTransform iconRtf;
 
-            // Equipment icons are created on every open and parented under the slots; the sprite
-            // is chosen by equipment level.
+            // Equipment icons are created on every open and parented under the slots, in place of
+            // the icons of the earlier open; the sprite is chosen by equipment level.
+            for (int i = 0; i < _equipIcon.Length; i++)
+            {
+                Destroy(_equipIcon[i]);
+            }
+
             icon = Instantiate(helmetIconPrefab);
+            _equipIcon[0] = icon;
             iconRtf = icon.GetComponent<RectTransform>();
             iconRtf.SetParent(equipSlot[0].transform);
             iconRtf.anchoredPosition3D = Vector3.zero;
@@ -291,6 +299,7 @@ public class UIInventoryDlg: UIDialogBase
             icon.GetComponent<SingleImage>().SetImage(userData.helmetLevel.value);
 
             icon = Instantiate(armorIconPrefab);
+            _equipIcon[1] = icon;
             iconRtf = icon.GetComponent<RectTransform>();
             iconRtf.SetParent(equipSlot[1].transform);
             iconRtf.anchoredPosition3D = Vector3.zero;
@@ -298,6 +307,7 @@ public class UIInventoryDlg: UIDialogBase
             icon.GetComponent<SingleImage>().SetImage(userData.armorLevel.value);
 
             icon = Instantiate(pantsIconPrefab);
+            _equipIcon[2] = icon;
             iconRtf = icon.GetComponent<RectTransform>();
             iconRtf.SetParent(equipSlot[2].transform);
             iconRtf.anchoredPosition3D = Vector3.zero;
@@ -305,6 +315,7 @@ public class UIInventoryDlg: UIDialogBase
             icon.GetComponent<SingleImage>().SetImage(userData.pantsLevel.value);
 
             icon = Instantiate(shoesIconPrefab);
+            _equipIcon[3] = icon;
             iconRtf = icon.GetComponent<RectTransform>();
             iconRtf.SetParent(equipSlot[3].transform);
             iconRtf.anchoredPosition3D = Vector3.zero;
@@ -312,6 +323,7 @@ public class UIInventoryDlg: UIDialogBase
             icon.GetComponent<SingleImage>().SetImage(userData.shoesLevel.value);
 
             icon = Instantiate(weaponIconPrefab);
+            _equipIcon[4] = icon;
             iconRtf = icon.GetComponent<RectTransform>();
             iconRtf.SetParent(equipSlot[4].transform);
             iconRtf.anchoredPosition3D = Vector3.zero;

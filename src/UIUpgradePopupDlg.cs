@@ -7,6 +7,8 @@ public class UIUpgradePopupDlg : UIDialogBase
     public GameObject iconSlot;
     public Text upgradeText;
 
+    private GameObject _icon;
+
     // Use this for initialization
     void Start()
     {
@@ -19,7 +21,7 @@ public class UIUpgradePopupDlg : UIDialogBase
     }
 
     /// <summary>
-    /// Each call with enable_ true adds another icon instance under iconSlot.
+    /// Each call with enable_ true puts a new icon instance under iconSlot in place of the last one.
     /// </summary>
     public void Enable(bool enable_, EquipType equip_type, int equip_id, int equip_level)
     {
@@ -29,7 +31,9 @@ public class UIUpgradePopupDlg : UIDialogBase
         {
             // The prefab index is the EquipType value minus one, so equipIconPrefab must follow
             // EquipType order starting from value 1.
+            Destroy(_icon);
             var obj = GameObject.Instantiate<GameObject>(equipIconPrefab[(int)equip_type - 1]);//레별업 아이콘
+            _icon = obj;
             RectTransform col = obj.GetComponent<RectTransform>();
 
             col.SetParent(iconSlot.transform);

@@ -199,6 +199,12 @@ public class StageJobTests : GameTest
 		Assert.True(GameManager.I.isPause);
 		Assert.Equal(1, Hero.GetObtainArtifactCount());
 		Assert.Contains("FX_GetArtifact", Played);
+
+		UIGainArtifactDlg gain = GameUIManager.I.gainArtifactDlg;
+		gain.Enable(false);
+		gain.Enable(true, 40002);                               // the next artifact's notice
+		Ok("wait 0.1");
+		Assert.Equal(1, gain.iconSlot.transform.childCount);
 	}
 
 	[Fact]
