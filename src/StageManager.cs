@@ -317,8 +317,8 @@ public class StageManager : MonoBehaviour
 		}
 
 		// section_0은 첫 구간이다. (currentSection == 0)
-		// _lastSection는 마지막 섹션이다. (currentSection == _lastSection)
-		if(currentSection == 0 || currentSection == lastSection)
+		// 마지막 섹션은 lastSection - 1 이다. (currentSection == lastSection - 1)
+		if(currentSection == 0 || currentSection == lastSection - 1)
 		{
 			return;
 		}

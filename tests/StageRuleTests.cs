@@ -230,7 +230,7 @@ public class StageRuleTests : GameTest
 		EnemyBase enemy = Assert.Single(S.enemyList);
 		Assert.Equal(30001, enemy.monsterId);
 		Assert.False(S.IsMoveLock());
-		P.transform.position = new Vector3(S.lastSection * 1280f + 100f, 250f, 0f);
+		P.transform.position = new Vector3((S.lastSection - 1) * 1280f + 100f, 250f, 0f);   // the last section
 		enemy.Death();
 		Ok("wait 4");
 		Assert.Empty(S.enemyList);
