@@ -337,9 +337,9 @@ public class EnemyBase : MonoBehaviour
 		Vector3 player_pos = GameManager.I.player.transform.position;
 		float distance_x = player_pos.x - transform.position.x;
 		float distance_x_abs = Mathf.Abs(distance_x);
-		// When the player is at exactly the same x this divides zero by zero, and direction_x
-		// becomes NaN.
-		float direction_x = distance_x / Mathf.Abs(distance_x);
+		// When the player is at exactly the same x, direction_x is 1, as if the player stood to the
+		// right.
+		float direction_x = Mathf.Sign(distance_x);
 		Vector3 destination_pos = transform.position;
 
 		switch (state)

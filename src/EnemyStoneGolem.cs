@@ -64,7 +64,7 @@ public class EnemyStoneGolem : EnemyBase
         _skillStartPos  = transform.position;
         // Only the x sign of the direction to the player is used, so the charge stays on the
         // golem's own height.
-        _skillTargetPos = transform.position + new Vector3(dir_.normalized.x * skillMoveDistance, 0.0f, 0.0f);
+        _skillTargetPos = transform.position + new Vector3(Mathf.Sign(dir_.x) * skillMoveDistance, 0.0f, 0.0f);
 
         AttackInfo info = attackPoint.GetComponent<AttackInfo>();
         info.attackType = AttackInfo.AttakType.ATTACK;

@@ -22,6 +22,6 @@ public class EnemyWitchman : EnemyBase
         float value_     = this.debuffTime;
         // Splits the debuff duration into attackCount ticks; 6 s over 3 attacks ticks every 2 s.
         float interval_  = this.debuffTime / attackCount;
-        GameManager.I.player.GetComponent<Debuff>().StartDebuff(DebuffType.POISON, value_, interval_, attack.value, GameManager.I.player.character);
+        GameManager.I.player.GetComponent<Debuff>().StartDebuff(this.debuffType, value_, interval_, attack.value, GameManager.I.player.character);
     }
 }

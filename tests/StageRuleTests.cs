@@ -237,6 +237,36 @@ public class StageRuleTests : GameTest
 	}
 
 	[Fact]
+	public void EnemiesBackOffAtThePlayersXDebuffAsSetAndChargeTheirWholeDistance()
+	{
+		Enter();
+		EnemyBase guard = Spawn(30001, 1);
+		UnityHost.Frame();                                       // its Start
+		guard.transform.position = new Vector3(P.transform.position.x, guard.transform.position.y, guard.transform.position.z);
+		guard.SetState(EnemyBase.State.GUARD);
+		Ok("wait 0.1");
+		Assert.True(guard.transform.position.x < P.transform.position.x);
+		Assert.NotEqual(Vector3.zero, guard.direction);
+
+		EnemyWitchman witch = (EnemyWitchman)Spawn(30003, 1);
+		Debuff debuff = P.GetComponent<Debuff>();
+		witch.debuffType = DebuffType.NONE;
+		witch.EnchantDebuff();
+		Assert.Equal(DebuffType.NONE, debuff.debuffType);
+		witch.debuffType = DebuffType.POISON;
+		witch.EnchantDebuff();
+		Assert.Equal(DebuffType.POISON, debuff.debuffType);
+
+		EnemyStoneGolem golem = (EnemyStoneGolem)Spawn(30104, 1);
+		UnityHost.Frame();
+		golem.transform.position = P.transform.position + new Vector3(300f, 80f, 0f);   // above the player's line
+		float x = golem.transform.position.x;
+		golem.Skill();
+		Until(() => !golem.isSkill, 3f);
+		Assert.Equal(x - golem.skillMoveDistance, golem.transform.position.x, 2);
+	}
+
+	[Fact]
 	public void EnemyNextStateFollowsThePersonalityTable()
 	{
 		Enter();
