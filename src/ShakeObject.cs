@@ -23,16 +23,16 @@ public class ShakeObject : MonoBehaviour {
         _actionTime += Time.deltaTime;
         // Moves at most once per 0.1 s step; subtracting the step after a move keeps the timing
         // from drifting.
-        if (_actionTime <= action) {
+        if (_actionTime >= action) {
           Vector3 vec = originalPos;
           // Offsets range over about ±half of shakeValue on each axis; this repeats until the
-          // position differs from the current one, so each step visibly moves.
+          // position differs from the current one, so each step visibly moves (a zero shake stays put).
           do {
             // The float Range includes its max, so the offset spans -x/2 to +x/2.
             vec.x += UnityEngine.Random.Range(0, shakeValue.x) - shakeValue.x / 2;
             vec.y += UnityEngine.Random.Range(0, shakeValue.y) - shakeValue.y / 2;
           }
-          while (vec == transform.localPosition);
+          while (vec == transform.localPosition && shakeValue != Vector3.zero);
 
           transform.localPosition = vec;
 

@@ -267,6 +267,24 @@ public class StageRuleTests : GameTest
 	}
 
 	[Fact]
+	public void ScreenShakeStepsOnceATenthOfASecondThenSettles()
+	{
+		Enter();
+		Transform shake = GameManager.I.gameShake.transform;
+		GameManager.I.gameShake.Shake(Vector3.zero, new Vector3(5f, 5f, 0f), 1f);
+		int steps = 0;
+		for(int i = 0; i < 30; i++)
+		{
+			Vector3 last = shake.localPosition;
+			UnityHost.Frame();
+			steps += shake.localPosition != last ? 1 : 0;
+		}
+		Assert.InRange(steps, 4, 5);                             // half a second
+		Ok("wait 0.6");
+		Assert.Equal(Vector3.zero, shake.localPosition);
+	}
+
+	[Fact]
 	public void EnemyNextStateFollowsThePersonalityTable()
 	{
 		Enter();
