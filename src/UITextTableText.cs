@@ -78,7 +78,8 @@ public class UITextTableText : MonoBehaviour
 
     public void Init()
     {
-        if (text == null)
+        // Once a text is applied the font is scaled, so the captured size is kept.
+        if (text == null || _initString == true)
         {
             return;
         }
