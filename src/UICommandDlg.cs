@@ -226,13 +226,16 @@ public class UICommandDlg: UIDialogBase
             }
 
             // 추적 목록의 보스 state를 업데이트한다
-            for (int i = 0; i < MainUIManager.I.monsterList.wantedScrollRect.content.childCount; ++i)
+            if (Application.loadedLevelName.Equals("Main"))
             {
-                // Boss wanted entries cache their state, so each one must be refreshed after the
-                // stage-open flag changes. This reads the main UI, which exists only in the main
-                // scene.
-                UIBossWanted wanted = MainUIManager.I.monsterList.wantedScrollRect.content.GetChild(i).GetComponent<UIBossWanted>();
-                wanted.UpdateState();
+                for (int i = 0; i < MainUIManager.I.monsterList.wantedScrollRect.content.childCount; ++i)
+                {
+                    // Boss wanted entries cache their state, so each one must be refreshed after the
+                    // stage-open flag changes. This reads the main UI, which exists only in the main
+                    // scene.
+                    UIBossWanted wanted = MainUIManager.I.monsterList.wantedScrollRect.content.GetChild(i).GetComponent<UIBossWanted>();
+                    wanted.UpdateState();
+                }
             }
 
             SoundManager.I.PlaySound("FX_GetPotion");
