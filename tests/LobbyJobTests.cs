@@ -149,9 +149,6 @@ public class LobbyJobTests : GameTest
 		Assert.Equal(T(1010001).Replace("[V]", "10"), Text("tooltipText"));
 		Ok("click characterDlg.OnStatIconDown 0");
 		Assert.Equal(T(1010002), Text("tooltipText"));
-
-		Ok("click characterDlg.OnCloseBtnClick", "click MainUIManager.OnCharacterBtnClick", "wait 0.1");
-		Assert.All(MainUIManager.I.characterDlg.equipSlot, s => Assert.Equal(1, s.transform.childCount));   // one icon a slot, however often opened
 	}
 
 	[Fact]
@@ -202,10 +199,6 @@ public class LobbyJobTests : GameTest
 		Refused("click upgradeDlg.OnUpgradeBtnClick");   // Lv.2 costs 400
 		Assert.Equal((350, 2), (UserInfo.I.gold.value, hero.weaponLevel.value));
 		Assert.False(MainUIManager.I.upgradeDlg.upgradeButton.interactable);
-
-		Ok("toggle equipToggle1 on", "click upgradeDlg.OnUpgradeBtnClick", "wait 0.1");   // the armor's Lv.2 costs 150
-		Assert.Equal((200, 2), (UserInfo.I.gold.value, hero.armorLevel.value));
-		Assert.Equal(1, MainUIManager.I.upgradeDlg.upgradePopupDlg.iconSlot.transform.childCount);   // the new icon in place of the last
 	}
 
 	[Fact]

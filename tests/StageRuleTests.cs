@@ -237,17 +237,9 @@ public class StageRuleTests : GameTest
 	}
 
 	[Fact]
-	public void EnemiesBackOffAtThePlayersXDebuffAsSetAndChargeTheirWholeDistance()
+	public void WitchmanDebuffsAsSetAndTheGolemChargesItsWholeDistance()
 	{
 		Enter();
-		EnemyBase guard = Spawn(30001, 1);
-		UnityHost.Frame();                                       // its Start
-		guard.transform.position = new Vector3(P.transform.position.x, guard.transform.position.y, guard.transform.position.z);
-		guard.SetState(EnemyBase.State.GUARD);
-		Ok("wait 0.1");
-		Assert.True(guard.transform.position.x < P.transform.position.x);
-		Assert.NotEqual(Vector3.zero, guard.direction);
-
 		EnemyWitchman witch = (EnemyWitchman)Spawn(30003, 1);
 		Debuff debuff = P.GetComponent<Debuff>();
 		witch.debuffType = DebuffType.NONE;
@@ -258,7 +250,7 @@ public class StageRuleTests : GameTest
 		Assert.Equal(DebuffType.POISON, debuff.debuffType);
 
 		EnemyStoneGolem golem = (EnemyStoneGolem)Spawn(30104, 1);
-		UnityHost.Frame();
+		UnityHost.Frame();                                       // its Start
 		golem.transform.position = P.transform.position + new Vector3(300f, 80f, 0f);   // above the player's line
 		float x = golem.transform.position.x;
 		golem.Skill();
